@@ -226,8 +226,8 @@ namespace fenlafen
             // box is drawn on top.
             ScreenManager.FadeBackBufferToBlack(TransitionAlpha * 2 / 3);
 
-            Color mycolor = new Color(255, 255, 255, TransitionAlpha);
-            Color pale = new Color(30, 30,30, TransitionAlpha);
+            Color mycolor = new Color(255, 255, 255, (int)TransitionAlpha);
+            Color pale = new Color(30, 30,30, (int)TransitionAlpha);
 
             // The background goes in its own batch, which ends before the next begins, so the
             // borders and text always land over it.

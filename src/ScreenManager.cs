@@ -679,7 +679,7 @@ namespace fenlafen
             Viewport viewport = this.GraphicsDevice.Viewport;
 
             this.SpriteBatch.Begin();
-            this.SpriteBatch.Draw(this.whiteTexture, new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(0, 0, 0, (byte)alpha));
+            this.SpriteBatch.Draw(this.whiteTexture, new Rectangle(0, 0, viewport.Width, viewport.Height), new Color(0, 0, 0, (int)(byte)alpha));
             this.SpriteBatch.End();
         }
 

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO;
 using System.IO.IsolatedStorage;
-using Microsoft.Xna.Framework.Storage;
  
 namespace fenlafen
 {
