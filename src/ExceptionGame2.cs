@@ -359,6 +359,12 @@ namespace fenlafen
             }
 
         }
+
+        // The Easter thread is a foreground thread: it keeps the process alive until it is told to stop.
+        protected override void UnloadContent()
+        {
+            abortThread();
+        }
         /// <summary>
         /// Allows the game to run logic such as updating the world,
         /// checking for collisions, gathering input, and playing audio.

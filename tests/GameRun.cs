@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using fenlafen;
 
@@ -17,8 +14,7 @@ class GameRun : IDisposable
 
     public GameRun()
     {
-        // MonoGame DesktopGL deletes a disposed game's GL context on the next game's first frame (its issue 7353).
-        ((IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        Program.readySecondGame();
         game = new NetworkStateManagementGame();
         game.RunOneFrame();
         sc = game.Components.OfType<ScreenManager>().Single();
