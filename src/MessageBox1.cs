@@ -264,15 +264,15 @@ namespace fenlafen {
 			squarefont = sc.squarefont;
 			if( flag == 1 ) { // INPUT
 				val1 = 1;
-				// Inverts ev = val2²/100: ev 0.25 gives sqrt 0.5, times 10 = 5. The cast truncates
-				// toward zero.
-				val2 = (int)(Math.Sqrt(sc.ev) * 10.0f);
+				// Inverts ev = val2²/100: ev 0.25 gives sqrt 0.5, times 10 = 5. The small addition
+				// makes up for float rounding (ev 0.01 gives 0.99999), then the cast truncates.
+				val2 = (int)(Math.Sqrt(sc.ev) * 10.0f + 0.01f);
 				val3 = sc.df;
-				// Inverts what Draw writes. sc.siders = 640 - percX*640 + 5, so siders 69 gives
-				// percX = 1 - 64/640 = 0.9; sc.topper works the same way over 360.
-				percX = 1.0f - ((sc.siders - 5) / 640f);
-				percY = 1.0f - ((sc.topper - 5) / 360f);
 			}
+			// Inverts what Draw writes in every mode. sc.siders = 640 - percX*640 + 5, so siders 69
+			// gives percX = 1 - 64/640 = 0.9; sc.topper works the same way over 360.
+			percX = 1.0f - ((sc.siders - 5) / 640f);
+			percY = 1.0f - ((sc.topper - 5) / 360f);
 			menuSlate = new Rectangle(114, 12, 480, 244);
 			cornerR = new Rectangle(139, 433, 88, 88);
 			borderR = new Rectangle(9, 457, 100, 64);
@@ -352,11 +352,13 @@ namespace fenlafen {
 				spriteBatch.Draw(ScreenManager.menuBlob, cornC, cornerR, col, -1.57f, new Vector2(cornerR.Width * jig, cornerR.Height * jig), SpriteEffects.None, 0);
 				spriteBatch.Draw(ScreenManager.menuBlob, cornD, cornerR, col, 3.14f, new Vector2(cornerR.Width * jig, cornerR.Height * jig), SpriteEffects.None, 0);
 			}
-			// The rows are redrawn with blank space in place of the numbers, which are drawn
+			// Mode 1's rows are redrawn with blank space in place of the numbers, which are drawn
 			// separately at x = 700. This overwrites the message measured in LoadContent.
-			message  = "video   rightstick\n";
-			message += "audio                    \n";
-			message += "balls                   \n";
+			if( flag == 1 ) { // INPUT
+				message  = "video   rightstick\n";
+				message += "audio                    \n";
+				message += "balls                   \n";
+			}
 			float[] indies = new float[8];
 			char[] delimiterChars = { '\r', '\n' };
 			string[] ss = message.Split(delimiterChars);

@@ -102,7 +102,7 @@ namespace fenlafen
             }
             this.message = message;
             styleFlag = flag;
-            IsPopup = false;
+            IsPopup = true;
             TransitionOnTime = TimeSpan.FromSeconds(0);
             TransitionOffTime = TimeSpan.FromSeconds(0);
         }

@@ -65,7 +65,7 @@ namespace fenlafen
         {
             grow = false;
             growTime = 0;
-            position.X = (1280 - sc.siders*2- texture.Width) / 2;
+            position.X = sc.siders + (1280 - sc.siders*2- texture.Width) / 2;
             position.Y = sc.bottomer- texture.Height-20;
             startx=position.X - (width - growOrig) / 2;
         }

@@ -643,7 +643,7 @@ namespace fenlafen
                 screen.Draw(gameTime);
             }
 
-            if (displayDebug){SpriteBatch.Begin();}
+            if (displayDebug){SpriteBatch.Begin(); SpriteBatch.End();}
          }
 
         //! used for updated screens that need to be swapped in

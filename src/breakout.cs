@@ -220,7 +220,8 @@ namespace fenlafen
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
-            if (!playing || coveredByOtherScreen)
+            //! play waits while a message box above it, or another window, has the focus
+            if (!playing || otherScreenHasFocus || coveredByOtherScreen)
                 return;
             if (sc.trialOutofTime())
             {

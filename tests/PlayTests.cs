@@ -54,6 +54,12 @@ public class PlayTests : IDisposable
         Assert.Equal(1, Brick.totalcells);
 
         run.Press(Keys.Space);
+        run.Press(Keys.Escape);
+        Vector2 asked = play.balls[0].position;
+        run.game.RunOneFrame();
+        Assert.Equal(ScreenState.Active, play.ScreenState);
+        Assert.Equal(asked, play.balls[0].position);
+        run.Press(Keys.Escape);
         for (int frame = 0; frame < 120 && run.sc.bc == 0; frame++)
             run.game.RunOneFrame();
         Assert.Equal(1, run.sc.bc);

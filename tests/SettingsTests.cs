@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -60,6 +61,42 @@ public class SettingsTests
             Assert.Equal(20, run.sc.siders);
             Assert.Equal(3, run.sc.df);
             Assert.Equal(0.6f, run.sc.ev);
+        }
+    }
+
+    [Fact]
+    public void AStoredVolumeReopensOnItsOwnStep()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Press(Keys.Down);
+            foreach (int step in new[] { 1, 2, 4, 8 })
+            {
+                run.sc.ev = step * step / 100.0f;
+                run.Press(Keys.Enter);
+                run.Press(Keys.Down);
+                run.Press(Keys.Right);
+                Assert.Equal((step + 1) * (step + 1) / 100.0f, run.sc.ev);
+                run.Press(Keys.Escape);
+            }
+        }
+    }
+
+    [Fact]
+    public void ModeTwoShowsItsOwnTextAndKeepsTheBorder()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.sc.siders = 69;
+            run.sc.topper = 41;
+            run.sc.bottomer = 679;
+            MessageBox1 box = new MessageBox1("note", 2);
+            run.sc.AddScreen(box, null);
+            run.game.RunOneFrame();
+            Assert.Equal(69, run.sc.siders, 3);
+            Assert.Equal(41, run.sc.topper, 3);
+            Assert.Equal(679, run.sc.bottomer, 3);
+            Assert.Equal("note", typeof(MessageBox1).GetField("message", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
         }
     }
 }

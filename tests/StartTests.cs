@@ -18,6 +18,10 @@ public class StartTests
                 Assert.NotNull(run.sc.terminal);
                 Assert.NotNull(run.sc.bonusfx);
                 Assert.Equal(ScreenState.Active, Assert.IsType<breakout>(run.sc.screens.Single()).ScreenState);
+
+                run.sc.displayDebug = true;
+                run.game.RunOneFrame();
+                run.game.RunOneFrame();
             }
         }
         finally
