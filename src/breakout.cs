@@ -220,8 +220,8 @@ namespace fenlafen
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
-            //! play waits while a message box above it, or another window, has the focus
-            if (!playing || otherScreenHasFocus || coveredByOtherScreen)
+            //! play waits while a screen above it, or another window, has the focus
+            if (!playing || otherScreenHasFocus)
                 return;
             if (sc.trialOutofTime())
             {
