@@ -22,7 +22,7 @@ namespace fenlafen
         float pigLerp = 0;
 
        
-        System.Random rr;
+        System.Random random;
         System.Threading.Thread backgroundThread;
         /// <summary>
         /// Called when the thread should exit.
@@ -74,7 +74,7 @@ namespace fenlafen
         bool displayErrorMessage = false;
         SpriteFont font;
         SpriteFont font1;
-        SpriteFont gg;
+        SpriteFont goudy;
         Video[] vids;
         int ch = 0;
         int oldch = 0;
@@ -83,7 +83,7 @@ namespace fenlafen
         Vector3 skelpos = new Vector3(0, 0, 0);
 
         Matrix skelRot = Matrix.CreateRotationY(0);
-        float scc = 0.8f;
+        float errorScale = 0.8f;
         Vector3 offset = new Vector3(0, 0, 0);
         float myvolume = 1f;
         GraphicsDeviceManager graphics;
@@ -116,7 +116,7 @@ namespace fenlafen
             graphics = new GraphicsDeviceManager(this);
             graphics.PreferredBackBufferWidth = 1280;
             graphics.PreferredBackBufferHeight = 720;
-           base.IsFixedTimeStep = false;
+           IsFixedTimeStep = false;
             graphics.PreferMultiSampling = true;
             graphics.PreparingDeviceSettings += new EventHandler<PreparingDeviceSettingsEventArgs>(graphics_PreparingDeviceSettings);
             graphics.ApplyChanges(); 
@@ -149,7 +149,7 @@ namespace fenlafen
         /// </summary>
         protected override void LoadContent()
         {
-            rr = new Random();
+            random = new Random();
             legal = true;
 
             List<int> els = new List<int>();
@@ -161,7 +161,7 @@ namespace fenlafen
             hintList.Clear();
             for (int i = 0; i < mess.Length; i++)
             {
-                int s = rr.Next(0, els.Count);
+                int s = random.Next(0, els.Count);
                 hintList.Add(els[s]);
                 els.RemoveAt(s);
             }
@@ -201,7 +201,7 @@ namespace fenlafen
             font1 = Content.Load<SpriteFont>("Fonts\\Arial");
             font = Content.Load<SpriteFont>("Fonts\\gamefont1");
             arialfont = Content.Load<SpriteFont>("fonts\\Arial");
-            gg = Content.Load<SpriteFont>("fonts\\goudySmall");
+            goudy = Content.Load<SpriteFont>("fonts\\goudySmall");
           
 
             tvScreen = Content.Load<Model>("models\\tvscreen");
@@ -408,7 +408,7 @@ namespace fenlafen
             base.Update(gameTime);
 
         }
-        void handleinput(GamePadState gg, PlayerIndex pp)
+        void handleinput(GamePadState oldState, PlayerIndex playerIndex)
         {
             if (leaving) return;
 
@@ -417,8 +417,8 @@ namespace fenlafen
             GamePad.SetVibration(PlayerIndex.Three, 0f, 0f);
             GamePad.SetVibration(PlayerIndex.Four, 0f, 0f);
 
-            if (gamePadState.Buttons.Start == ButtonState.Pressed && gg.Buttons.Start == ButtonState.Released ||
-                gamePadState.Buttons.Back == ButtonState.Pressed && gg.Buttons.Back == ButtonState.Released)
+            if (gamePadState.Buttons.Start == ButtonState.Pressed && oldState.Buttons.Start == ButtonState.Released ||
+                gamePadState.Buttons.Back == ButtonState.Pressed && oldState.Buttons.Back == ButtonState.Released)
             {
 
 
@@ -433,13 +433,13 @@ namespace fenlafen
             if (launchState == 1)
             {
 
-                if (gamePadState.Buttons.A == ButtonState.Pressed && gg.Buttons.A == ButtonState.Released)
+                if (gamePadState.Buttons.A == ButtonState.Pressed && oldState.Buttons.A == ButtonState.Released)
                     launchState = 0;
-                if (gamePadState.Buttons.B == ButtonState.Pressed && gg.Buttons.B == ButtonState.Released)
+                if (gamePadState.Buttons.B == ButtonState.Pressed && oldState.Buttons.B == ButtonState.Released)
                     launchState = 0;
-                if (gamePadState.Buttons.Back == ButtonState.Pressed && gg.Buttons.Back == ButtonState.Released)
+                if (gamePadState.Buttons.Back == ButtonState.Pressed && oldState.Buttons.Back == ButtonState.Released)
                     launchState = 0;
-                if (gamePadState.Buttons.Start == ButtonState.Pressed && gg.Buttons.Start == ButtonState.Released)
+                if (gamePadState.Buttons.Start == ButtonState.Pressed && oldState.Buttons.Start == ButtonState.Released)
                     launchState = 0;
 
             }
@@ -447,7 +447,7 @@ namespace fenlafen
             {
 
 
-                if (gamePadState.DPad.Up == ButtonState.Pressed && gg.DPad.Up == ButtonState.Released)
+                if (gamePadState.DPad.Up == ButtonState.Pressed && oldState.DPad.Up == ButtonState.Released)
                 {
                     myvolume += 0.05f;
                     if (myvolume > 1) myvolume = 1;
@@ -459,7 +459,7 @@ namespace fenlafen
 
 
                 }
-                if (gamePadState.DPad.Down == ButtonState.Pressed && gg.DPad.Down == ButtonState.Released)
+                if (gamePadState.DPad.Down == ButtonState.Pressed && oldState.DPad.Down == ButtonState.Released)
                 {
 
                     myvolume -= 0.05f;
@@ -471,7 +471,7 @@ namespace fenlafen
                     }
 
                 }
-                if (gamePadState.DPad.Right == ButtonState.Pressed && gg.DPad.Right == ButtonState.Released)
+                if (gamePadState.DPad.Right == ButtonState.Pressed && oldState.DPad.Right == ButtonState.Released)
                 {
                     try
                     {
@@ -498,7 +498,7 @@ namespace fenlafen
                     channelRot += 0.4f;
 
                 }
-                if (gamePadState.DPad.Left == ButtonState.Pressed && gg.DPad.Left == ButtonState.Released)
+                if (gamePadState.DPad.Left == ButtonState.Pressed && oldState.DPad.Left == ButtonState.Released)
                 {
                    try {
                     for (int i = 0; i < amt; i++)
@@ -554,19 +554,19 @@ namespace fenlafen
 
                         displayErrorMessage = true;
                         if (gamePadState.ThumbSticks.Left.Y > 0)
-                            scc -= 0.01f;
+                            errorScale -= 0.01f;
                         if (gamePadState.ThumbSticks.Right.Y > 0)
-                            scc -= 0.01f;
+                            errorScale -= 0.01f;
                         if (gamePadState.ThumbSticks.Left.Y < 0)
-                            scc += 0.01f;
+                            errorScale += 0.01f;
                         if (gamePadState.ThumbSticks.Right.Y < 0)
-                            scc += 0.01f;
-                        scc = MathHelper.Clamp(scc, 0.05f, 5);
+                            errorScale += 0.01f;
+                        errorScale = MathHelper.Clamp(errorScale, 0.05f, 5);
                     }
 
 
 
-                    if (gamePadState.Buttons.A == ButtonState.Pressed && gg.Buttons.A == ButtonState.Released)
+                    if (gamePadState.Buttons.A == ButtonState.Pressed && oldState.Buttons.A == ButtonState.Released)
                     {
 
                         exception3 = exception3.Replace("\n", "");
@@ -584,7 +584,7 @@ namespace fenlafen
 
                         try
                         {
-                            Guide.ShowComposeMessage(pp, exception3, null);
+                            Guide.ShowComposeMessage(playerIndex, exception3, null);
                         }
                         catch
                         {
@@ -630,8 +630,8 @@ namespace fenlafen
 
 
 
-                    if (gamePadState.Buttons.LeftStick == ButtonState.Pressed && gg.Buttons.LeftStick == ButtonState.Released ||
-                    gamePadState.Buttons.RightStick == ButtonState.Pressed && gg.Buttons.RightStick == ButtonState.Released)
+                    if (gamePadState.Buttons.LeftStick == ButtonState.Pressed && oldState.Buttons.LeftStick == ButtonState.Released ||
+                    gamePadState.Buttons.RightStick == ButtonState.Pressed && oldState.Buttons.RightStick == ButtonState.Released)
                     {
                         campos = new Vector3(29, 4.3f, 6.4f);
                         camheight = 2.97f;
@@ -673,23 +673,23 @@ namespace fenlafen
             }
             batch.Begin();
             string message = "FaceBreaker Crashed...";
-            float y = 2f;
-            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(2, 2), Color.DarkRed, 0, font.MeasureString(message) / 2, y, SpriteEffects.None, 0);
-            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(-2, -2), Color.DarkRed, 0, font.MeasureString(message) / 2, y, SpriteEffects.None, 0);
-            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(-2, 2), Color.DarkRed, 0, font.MeasureString(message) / 2, y, SpriteEffects.None, 0);
-            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(2, -2), Color.DarkRed, 0, font.MeasureString(message) / 2, y, SpriteEffects.None, 0);
-            batch.DrawString(font, message, new Vector2(640, 70), Color.White, 0, font.MeasureString(message) / 2, y, SpriteEffects.None, 0);
+            float scale = 2f;
+            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(2, 2), Color.DarkRed, 0, font.MeasureString(message) / 2, scale, SpriteEffects.None, 0);
+            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(-2, -2), Color.DarkRed, 0, font.MeasureString(message) / 2, scale, SpriteEffects.None, 0);
+            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(-2, 2), Color.DarkRed, 0, font.MeasureString(message) / 2, scale, SpriteEffects.None, 0);
+            batch.DrawString(font, message, new Vector2(640, 70) + new Vector2(2, -2), Color.DarkRed, 0, font.MeasureString(message) / 2, scale, SpriteEffects.None, 0);
+            batch.DrawString(font, message, new Vector2(640, 70), Color.White, 0, font.MeasureString(message) / 2, scale, SpriteEffects.None, 0);
 
             scroller -= speed;
-            y = 1.1f;
+            scale = 1.1f;
             if (scroller < 0 - (1200 + font1.MeasureString(solution).X))
                 scroller = 1240;
-            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(2, 2), Color.DarkRed, 0, Vector2.Zero, y, SpriteEffects.None, 0);
+            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(2, 2), Color.DarkRed, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
 
-            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(-2, -2), Color.DarkRed, 0, Vector2.Zero, y, SpriteEffects.None, 0);
-            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(-2, 2), Color.DarkRed, 0, Vector2.Zero, y, SpriteEffects.None, 0);
-            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(2, -2), Color.DarkRed, 0, Vector2.Zero, y, SpriteEffects.None, 0);
-            batch.DrawString(font1, solution, new Vector2(scroller, 580), Color.White, 0, Vector2.Zero, y, SpriteEffects.None, 0);
+            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(-2, -2), Color.DarkRed, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
+            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(-2, 2), Color.DarkRed, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
+            batch.DrawString(font1, solution, new Vector2(scroller, 580) + new Vector2(2, -2), Color.DarkRed, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
+            batch.DrawString(font1, solution, new Vector2(scroller, 580), Color.White, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
 
             batch.DrawString(arialfont, "_ View Error", new Vector2(235, 650), Color.White);
             batch.DrawString(arialfont, "/ Send Error", new Vector2(470, 650), Color.White);
@@ -703,11 +703,11 @@ namespace fenlafen
 
                 string message2 = exception1 + exception2;
                 batch.Begin();
-                batch.DrawString(gg, message2, new Vector2(640, 360) + new Vector2(2, 2), Color.DarkBlue, 000, gg.MeasureString(message2) / 2, scc, SpriteEffects.None, 0);
-                batch.DrawString(gg, message2, new Vector2(640, 360) + new Vector2(-2, -2), Color.DarkBlue, 000, gg.MeasureString(message2) / 2, scc, SpriteEffects.None, 0);
-                batch.DrawString(gg, message2, new Vector2(640, 360) + new Vector2(-2, 2), Color.DarkBlue, 000, gg.MeasureString(message2) / 2, scc, SpriteEffects.None, 0);
-                batch.DrawString(gg, message2, new Vector2(640, 360) + new Vector2(2, -2), Color.DarkBlue, 000, gg.MeasureString(message2) / 2, scc, SpriteEffects.None, 0);
-                batch.DrawString(gg, message2, new Vector2(640, 360), Color.White, 000, gg.MeasureString(message2) / 2, scc, SpriteEffects.None, 0);
+                batch.DrawString(goudy, message2, new Vector2(640, 360) + new Vector2(2, 2), Color.DarkBlue, 0, goudy.MeasureString(message2) / 2, errorScale, SpriteEffects.None, 0);
+                batch.DrawString(goudy, message2, new Vector2(640, 360) + new Vector2(-2, -2), Color.DarkBlue, 0, goudy.MeasureString(message2) / 2, errorScale, SpriteEffects.None, 0);
+                batch.DrawString(goudy, message2, new Vector2(640, 360) + new Vector2(-2, 2), Color.DarkBlue, 0, goudy.MeasureString(message2) / 2, errorScale, SpriteEffects.None, 0);
+                batch.DrawString(goudy, message2, new Vector2(640, 360) + new Vector2(2, -2), Color.DarkBlue, 0, goudy.MeasureString(message2) / 2, errorScale, SpriteEffects.None, 0);
+                batch.DrawString(goudy, message2, new Vector2(640, 360), Color.White, 0, goudy.MeasureString(message2) / 2, errorScale, SpriteEffects.None, 0);
 
                 batch.End();
             }
@@ -725,14 +725,14 @@ namespace fenlafen
 
             base.Draw(gameTime);
         }
-        private void DrawTVModel(Model model, Texture2D tt)
+        private void DrawTVModel(Model model, Texture2D texture)
         {
             Vector3 minR = new Vector3(0.8f, 0.8f, 0.8f);
             Vector3 am = new Vector3(0.4f, 0.4f, 0.4f);
             foreach (BasicEffect effect in model.Meshes[0].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -753,7 +753,7 @@ namespace fenlafen
             foreach (BasicEffect effect in model.Meshes[1].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.CreateRotationX(-channelRot) * Matrix.CreateTranslation(new Vector3(0.372f, -1.75f, 1.5f));
 
                 effect.View = viewMatrix;
@@ -776,7 +776,7 @@ namespace fenlafen
             foreach (BasicEffect effect in model.Meshes[5].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.CreateRotationX(-volumeRot) * Matrix.CreateTranslation(new Vector3(0.372f, -1.76f, -1.47f));
 
                 effect.View = viewMatrix;
@@ -796,13 +796,13 @@ namespace fenlafen
             }
             model.Meshes[5].Draw();
         }
-        private void DrawSolid(Model model, Texture2D tt)
+        private void DrawSolid(Model model, Texture2D texture)
         {
 
             foreach (BasicEffect effect in model.Meshes[0].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -817,7 +817,7 @@ namespace fenlafen
             foreach (BasicEffect effect in tvSet.Meshes[2].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -830,7 +830,7 @@ namespace fenlafen
             foreach (BasicEffect effect in tvSet.Meshes[3].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -843,7 +843,7 @@ namespace fenlafen
             foreach (BasicEffect effect in tvSet.Meshes[4].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -855,7 +855,7 @@ namespace fenlafen
             tvSet.Meshes[4].Draw();
 
         }
-        private void DrawNoise(Model model, Texture2D tt)
+        private void DrawNoise(Model model, Texture2D texture)
         {
             float tz = 0.3f;
             float tq = 0.3f;
@@ -863,7 +863,7 @@ namespace fenlafen
             foreach (BasicEffect effect in model.Meshes[0].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.Alpha = Math.Abs(0.6f + (float)Math.Sin(counter * 2) / 6);
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
@@ -879,7 +879,7 @@ namespace fenlafen
             model.Meshes[0].Draw();
         }
 
-        private void DrawModel3(Model model, Texture2D tt)
+        private void DrawModel3(Model model, Texture2D texture)
         {
             float tz = 0.3f;
             float tq = 0.3f;
@@ -887,7 +887,7 @@ namespace fenlafen
             {
                 effect.Alpha = 1f;
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -903,7 +903,7 @@ namespace fenlafen
         }
 
 
-        private void DrawModel4(Model model, Texture2D tt)
+        private void DrawModel4(Model model, Texture2D texture)
         {
             float tz = 0.2f;
             float tq = 0.3f;
@@ -911,7 +911,7 @@ namespace fenlafen
             {
                 effect.Alpha = 1f;
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
@@ -925,14 +925,14 @@ namespace fenlafen
             }
             model.Meshes[0].Draw();
         }
-        private void DrawBrickModel(Model model, Texture2D tt)
+        private void DrawBrickModel(Model model, Texture2D texture)
         {
             Vector3 minR = new Vector3(0.9f, 0.9f, 0.9f);
             Vector3 am = new Vector3(0.5f, 0.5f, 0.5f);
             foreach (BasicEffect effect in model.Meshes[0].Effects)
             {
                 effect.TextureEnabled = true;
-                effect.Texture = tt;
+                effect.Texture = texture;
                 effect.World = Matrix.Identity;
                 effect.View = viewMatrix;
                 effect.Projection = projMatrix;
