@@ -254,7 +254,6 @@ namespace fenlafen {
 		#endregion
 		#region Update and Draw
 		public override void LoadContent() { 
-			ContentManager content = ScreenManager.Game.Content;
 			sc = ScreenManager;
 			// The cursor starts on row 1 each time the panel loads.
 			sc.myindex = 1;
@@ -280,8 +279,8 @@ namespace fenlafen {
 			char[] delimiterChars = { '\r', '\n' };
 			// ct counts split pieces, not visible lines: mode 1's text ends in two line breaks, so
 			// it splits into five pieces, three of them non-empty.
-			string[] hodd = message.Split(delimiterChars);
-			int ct = hodd.Length;
+			string[] pieces = message.Split(delimiterChars);
+			int ct = pieces.Length;
 			// The layout assumes a fixed 1280x720 screen rather than the real viewport.
 			viewportSize = new Vector2(1280, 720);
 			textSize = font.MeasureString(message);
@@ -388,20 +387,19 @@ namespace fenlafen {
 				Vector2 pen = new Vector2(textPosition.X + textSize.X / 2 - 15, bottom - vPad);
 				pen.X = 10 + (viewportSize.X / 2) - font.MeasureString(words).X / 2;
 				pen.Y -= 8 + squarefont.MeasureString(noer).X / 2;
-				float jig = 0;
 				// The save hit box is 100 by 30 at the A glyph; the cancel box sits 14.2 space
 				// widths to the right, at the B glyph.
 				yesRect = new Rectangle((int)(pen.X - 1), (int)(pen.Y), 100, 30);
 				float ff = 0.8f;
 				spriteBatch.DrawString(squarefont, yeser, pen, col, 0, Vector2.Zero, ff, SpriteEffects.None, 0);
-				pen.X = 10 + (viewportSize.X / 2) - font.MeasureString(words).X / 2 + 1 * font.MeasureString(" ").X * 14.2f;
-				noRect = new Rectangle((int)(jig + 1f * ((int)pen.X - 1)), (int)(jig + 1f * (pen.Y)), 100, 30);
+				pen.X = 10 + (viewportSize.X / 2) - font.MeasureString(words).X / 2 + font.MeasureString(" ").X * 14.2f;
+				noRect = new Rectangle((int)pen.X - 1, (int)pen.Y, 100, 30);
 				spriteBatch.DrawString(squarefont, noer, pen, col, 0, Vector2.Zero, ff, SpriteEffects.None, 0);
 				pen.X = 10 + (viewportSize.X / 2);
 
 				// The prompt words are drawn centered on the screen at scale 0.8, moved back down
 				// by the same half glyph width.
-				pen.Y += 0 + squarefont.MeasureString(noer).X / 2;
+				pen.Y += squarefont.MeasureString(noer).X / 2;
 				spriteBatch.DrawString(font, words, pen, col, 0, new Vector2(font.MeasureString(words).X / 2, font.MeasureString(words).Y / 2), ff, SpriteEffects.None, 0);
 			}
 			// q steps through the three dot frames every 10 updates. The dots bracket the selected

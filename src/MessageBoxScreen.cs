@@ -109,7 +109,6 @@ namespace fenlafen
 
         public override void LoadContent()
         {
-            ContentManager content = ScreenManager.Game.Content;
             font1 = ScreenManager.font1;
             font = ScreenManager.font2;
 
@@ -244,8 +243,8 @@ namespace fenlafen
             spriteBatch.Draw(ScreenManager.menuBlob, botRect, borderR, mycolor, 0, new Vector2(borderR.Width / 2, borderR.Height / 2), SpriteEffects.None, 0);
             // Rotations of -1.57 and 1.57 radians are about a quarter turn, which stands the
             // horizontal border sprite upright for the left and right edges.
-            spriteBatch.Draw(ScreenManager.menuBlob, leftRect, borderR, mycolor, (float)-1.57, new Vector2(borderR.Width / 2, borderR.Height / 2), SpriteEffects.None, 0);
-            spriteBatch.Draw(ScreenManager.menuBlob, rightRect,borderR, mycolor, (float)1.57, new Vector2(borderR.Width / 2, borderR.Height / 2), SpriteEffects.None, 0);
+            spriteBatch.Draw(ScreenManager.menuBlob, leftRect, borderR, mycolor, -1.57f, new Vector2(borderR.Width / 2, borderR.Height / 2), SpriteEffects.None, 0);
+            spriteBatch.Draw(ScreenManager.menuBlob, rightRect,borderR, mycolor, 1.57f, new Vector2(borderR.Width / 2, borderR.Height / 2), SpriteEffects.None, 0);
 
             char[] delimiters = new char[2];
             delimiters[0] = '\r';
