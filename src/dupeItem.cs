@@ -89,16 +89,16 @@ namespace fenlafen
 
                 if (ratio != 1f)
                 {
-                    Matrix zz = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(3.14f) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
+                    Matrix restRot = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(3.14f) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
 
                     
-                    if (random.Next(1, 100) < 50) zz = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(0) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
+                    if (random.Next(1, 100) < 50) restRot = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(0) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
 
 
 
                     
-                    if (ratio != 1f) myRot = zz;
-                    rotation1 = Quaternion.CreateFromRotationMatrix(zz);
+                    if (ratio != 1f) myRot = restRot;
+                    rotation1 = Quaternion.CreateFromRotationMatrix(restRot);
                     rotation1.Normalize();
                 }
                 else
@@ -107,10 +107,10 @@ namespace fenlafen
                     myRot = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(random.Next(-200, 200) / 10f) * Matrix.CreateRotationZ(random.Next(-200, 200) / 10f);
                 }
                 
-                Vector3 rot2 = Vector3.Transform(Vector3.Up, myRot);
-                float asd = Vector3.Dot(rot2, Vector3.Up);
+                Vector3 rotatedUp = Vector3.Transform(Vector3.Up, myRot);
+                float upDot = Vector3.Dot(rotatedUp, Vector3.Up);
 
-                scaler = (2 - Math.Abs(asd) * (2 - ratio * 2)) * scale;
+                scaler = (2 - Math.Abs(upDot) * (2 - ratio * 2)) * scale;
 
                 mypos = startpos;
                 mypos.Y += scaler;
@@ -130,14 +130,14 @@ namespace fenlafen
 
                 if (move == 2) gravity = random.Next(-600, -300) / 1000f;
 
-                Matrix zz = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(3.14f) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
+                Matrix restRot = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(3.14f) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
 
 
-                if (random.Next(1, 100) < 50) zz = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(0) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
+                if (random.Next(1, 100) < 50) restRot = Matrix.CreateRotationY(random.Next(-200, 200) / 10f) * Matrix.CreateRotationX(0) * Matrix.CreateRotationZ(random.Next(-10, 10) / 200f);
 
 
 
-                rotation1 = Quaternion.CreateFromRotationMatrix(zz);
+                rotation1 = Quaternion.CreateFromRotationMatrix(restRot);
                 rotation1.Normalize();
 
                 myRot = Matrix.CreateFromYawPitchRoll(0,0,0);
@@ -187,10 +187,10 @@ namespace fenlafen
                 {
                     if (ratio != 1f)
                     {
-                        Vector3 rot2 = Vector3.Transform(Vector3.Up, myRot);
-                        float asd = Vector3.Dot(rot2, Vector3.Up);
+                        Vector3 rotatedUp = Vector3.Transform(Vector3.Up, myRot);
+                        float upDot = Vector3.Dot(rotatedUp, Vector3.Up);
 
-                        scaler = (2 - Math.Abs(asd) * (2 - ratio * 2)) * scale;
+                        scaler = (2 - Math.Abs(upDot) * (2 - ratio * 2)) * scale;
 
                     }
                     else scaler = 2 * scale;
@@ -444,10 +444,10 @@ namespace fenlafen
 
                 if (mypos.Y < scaler + groundHeight || sloper > 0)
                 {
-                    Vector3 rot2 = Vector3.Transform(Vector3.Up, myRot);
-                    float asd = Vector3.Dot(rot2, Vector3.Up);
+                    Vector3 rotatedUp = Vector3.Transform(Vector3.Up, myRot);
+                    float upDot = Vector3.Dot(rotatedUp, Vector3.Up);
 
-                    scaler = (2 - Math.Abs(asd) * (2 - ratio * 2)) * scale;
+                    scaler = (2 - Math.Abs(upDot) * (2 - ratio * 2)) * scale;
 
                     firstHit++;
                     if (Math.Abs(velocity.Y) > 2f)
@@ -480,16 +480,16 @@ namespace fenlafen
                                     rotation0.Normalize();
 
 
-                                    Matrix zz = myRot;
+                                    Matrix restRot = myRot;
 
-                                    zz.Up = normal;
-                                    zz.Right = Vector3.Cross(zz.Forward, zz.Up);
-                                    zz.Right = Vector3.Normalize(zz.Right);
-                                    zz.Forward = Vector3.Cross(zz.Up, zz.Right);
-                                    zz.Forward = Vector3.Normalize(zz.Forward);
+                                    restRot.Up = normal;
+                                    restRot.Right = Vector3.Cross(restRot.Forward, restRot.Up);
+                                    restRot.Right = Vector3.Normalize(restRot.Right);
+                                    restRot.Forward = Vector3.Cross(restRot.Up, restRot.Right);
+                                    restRot.Forward = Vector3.Normalize(restRot.Forward);
 
 
-                                    zz.Decompose(out scale0, out rotation1, out position0);
+                                    restRot.Decompose(out scale0, out rotation1, out position0);
                                     rotation1.Normalize();
                                 }
 
