@@ -23,11 +23,11 @@ namespace fenlafen
         private float startx;
         ScreenManager sc;
 
-		public Paddle(Texture2D texture,ScreenManager x)
+		public Paddle(Texture2D texture,ScreenManager screenManager)
             
         {
             this.texture = texture;
-            sc = x;
+            sc = screenManager;
 			SetInStartPosition();
             
         }

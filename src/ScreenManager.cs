@@ -574,7 +574,7 @@ namespace fenlafen
             this.whiteTexture.SetData(new []{ Color.White });
 
             //! add screens to the game 
-            this.AddScreen(new fenlafen.breakout(), null);
+            this.AddScreen(new breakout(), null);
     
                 //! load all the windows/groups into memory
             foreach (GameScreen screen in this.screens)

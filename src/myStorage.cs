@@ -173,13 +173,11 @@ namespace fenlafen
                         fd.fileExists = br.ReadBoolean();
                         fd.fileVersion = br.ReadSingle();                 
 
-                        int rr = 0;
                         // Lists carry no count, so reading continues until PeekChar reports the
                         // end of the stream with -1.
                         while (br.PeekChar() != -1)
                         {
                             fd.files.Add(br.ReadString());
-                            rr++;
                         }
 
                         br.Close();
